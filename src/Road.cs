@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Road : MonoBehaviour
+{
+	public int score;
+	public int coins;
+}
