@@ -209,7 +209,7 @@ namespace UnityEngine
 	// coroutines whose wait is over, animations, then this frame's input is cleared.
 	public static class Engine
 	{
-		public static float time;
+		static float time;
 		static int frame;
 		internal static List<GameObject> objects = new List<GameObject> ();
 		static List<(IEnumerator routine, int frame, float at)> routines = new List<(IEnumerator, int, float)> ();
