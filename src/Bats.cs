@@ -27,8 +27,9 @@ public class Bats : MonoBehaviour
 		if (gameObject.transform.position.z - Camera.main.transform.position.z < -10 || gameObject.transform.position.z - Camera.main.transform.position.z > 200) {
 			float batPos = UnityEngine.Random.Range (-0.7f, 1.3f);
 			float batDist = UnityEngine.Random.Range (250, 200);
-			// Shared by every bat, so each one placed lands beyond the previous one.
-			Bats.lastPosition += batDist;
+			// Shared by every bat, so each one placed lands beyond the previous one, but no more than 200
+			// ahead of the camera, past which it would be moved again.
+			Bats.lastPosition = Mathf.Min (Bats.lastPosition + batDist, Camera.main.transform.position.z + 200);
 			gameObject.transform.localPosition = new Vector3 (batPos, -0.5f, Bats.lastPosition);
 			yield return new WaitForSeconds (0.1f);		
 		}

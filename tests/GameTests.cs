@@ -20,9 +20,11 @@ public class GameTests
 		Vector3 first = Program.bats[0].transform.position;
 		Assert.InRange (first.x, -0.7f, 1.3f);
 		Assert.Equal (-0.5f, first.y);
-		Assert.InRange (first.z, 200, 250);
+		Assert.InRange (first.z, 200, 221);
 		Program.Play ("cam:61");
-		Assert.InRange (Program.bats[1].transform.position.z - first.z, 200, 250);
+		Program.Play ("wait:1");
+		Assert.Equal (first, Program.bats[0].transform.position);
+		Assert.Equal (261, Program.bats[1].transform.position.z);
 		Assert.Equal (90, Program.bats[2].transform.position.z);
 	}
 
