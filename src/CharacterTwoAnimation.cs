@@ -129,7 +129,7 @@ public class CharacterTwoAnimation : MonoBehaviour
 		while (base.GetComponent<Animation>().isPlaying)
 			yield return null;
 		
-		Road roadScript = (Road)((Road)FindObjectOfType (typeof(Road))).GetComponent (typeof(Road));
+		Road roadScript = (Road)FindObjectOfType (typeof(Road));
 		
 		//saving some values which will persist
 		PlayerPrefs.SetInt ("cur_score", roadScript.score);
