@@ -43,16 +43,14 @@ public class CharacterTwoAnimation : MonoBehaviour
 		// desktrop inputs
 		
 		
-		Touch 	Swipe;
 		Vector2 SwipePos;
 		Vector2 SwipeDelta;
 		
 		var touches = Input.touches;
 		var t = 0;
-		var tlen = touches.Length;
 		
 		
-		while (t < tlen)
+		while (t < touches.Length)
 		{
 			SwipePos = touches[t].position;
 
